@@ -47,7 +47,7 @@ public class SuccessIndicator : MonoBehaviour {
 		dashes = new List<GameObject>();
 
 		for (int i = 0; i < directions.Count; i++) {
-			GameObject d = (GameObject)Instantiate(dashTemplate, transform.position, Quaternion.LookRotation(directions[i]));
+			GameObject d = Instantiate(dashTemplate, transform.position, Quaternion.LookRotation(directions[i]));
 			d.transform.parent = transform;
 			d.SetActive(false);
 			dashes.Add(d);

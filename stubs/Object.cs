@@ -26,8 +26,8 @@ namespace UnityEngine
             return (T)(Object)g.Clone(g.transform.position, g.transform.rotation);
         }
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
-            ((GameObject)original).Clone(position, rotation);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
+            (T)(Object)((GameObject)(Object)original).Clone(position, rotation);
 
         // Takes effect at the frame's end.
         public static void Destroy(Object obj)
