@@ -88,7 +88,7 @@ public class SuccessIndicator : MonoBehaviour {
 
 	float ease(float t) {
 		// Cube root, so ease(0.125) = 0.5 and ease(1) = 1.
-		return Mathf.Pow(t, 0.33333334f);
+		return Mathf.Pow(t, 1f / 3f);
 	}
 
 	public void Trigger() {
