@@ -23,7 +23,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object
         {
             var g = (GameObject)(Object)original;
-            return (T)(Object)g.Clone(g.transform.position, g.transform.rotation);
+            return Instantiate(original, g.transform.position, g.transform.rotation);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
